@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class SceneSwaper : MonoBehaviour
+{
+    int curScene;
+
+    void Awake()
+    {
+        // Read once in Awake.
+        curScene = SceneManager.GetActiveScene().buildIndex;
+    }
+
+    public void NextScene()
+    {
+        // Past the last build scene it wraps to index 0.
+        if ( curScene + 1 <= SceneManager.sceneCountInBuildSettings - 1 ) {
+
+            SceneManager.LoadScene( curScene + 1 );
+        } else {
+
+            SceneManager.LoadScene( 0 );
+        }
+    }
+
+}
