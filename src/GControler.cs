@@ -235,11 +235,11 @@ public class GControler : MonoBehaviour
         healthUpgradeBar.UpdateVisualBar(stats[idTruck].lvlHealth);
         fuelUpgradeBar.UpdateVisualBar(stats[idTruck].lvlFuel);
 
-        // fCity is 1-based against misCube. An fCity of 3 shows misCube[2], and 0 would index -1.
+        // fCity indexes misCube as finishCity does, so the saved destination shows again.
         if (PlayerPrefs.GetInt("MissionTaked") == 1)
         {
             truckChanger[idTruck].GetComponent<TruckManager>().missionGiver(PlayerPrefs.GetInt("MissID"), PlayerPrefs.GetInt("fCity"));
-            truckChanger[idTruck].GetComponent<TruckManager>().misCube[PlayerPrefs.GetInt("fCity") - 1].gameObject.SetActive(true);
+            truckChanger[idTruck].GetComponent<TruckManager>().misCube[PlayerPrefs.GetInt("fCity")].gameObject.SetActive(true);
         }
 
         Debug.Log("PlayerPrefs Loaded");
@@ -652,7 +652,7 @@ public class GControler : MonoBehaviour
             {
                 dismis();
                 truckChanger[idTruck].GetComponent<TruckManager>().finishCity = rememberCity;
-                truckChanger[idTruck].GetComponent<TruckManager>().misCube[truckChanger[idTruck].GetComponent<TruckManager>().finishCity-1].gameObject.SetActive(true);
+                truckChanger[idTruck].GetComponent<TruckManager>().misCube[truckChanger[idTruck].GetComponent<TruckManager>().finishCity].gameObject.SetActive(true);
                 truckChanger[idTruck].GetComponent<TruckManager>().truckContainer.misId = missidRemember;
                 truckChanger[idTruck].GetComponent<TruckManager>().missionGiver(missidRemember,rememberCity);
             }

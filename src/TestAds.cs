@@ -21,11 +21,13 @@ public class TestAds : MonoBehaviour
         loadingPanel.SetActive(true);
         // Paired with the removal in OnDisable, so a disabled panel gets no callbacks.
         GBNHZinit.AddOnLoadListener(OnAdsLoad);
+        LANRIDORCloud.AddOnLoadListener(OnLoad);
     }
 
     private void OnDisable()
     {
         GBNHZinit.RemoveOnLoadListener(OnAdsLoad);
+        LANRIDORCloud.RemoveOnLoadListener(OnLoad);
     }
 
     private void OnAdsLoad(bool ok)

@@ -447,7 +447,7 @@ public class TruckManager : MonoBehaviour {
             }
             if (textConteiner.moneyForMissionText.gameObject.activeInHierarchy)
             {
-                textConteiner.moneyForMissionText.text = "Money: " + misManager[id].moneyForMission;
+                textConteiner.moneyForMissionText.text = "Money: " + misManager[id].moneyForMission[(int)misManager[id].missionComplexity];
             }
             if (textConteiner.xpForMissionText.gameObject.activeInHierarchy)
             {
@@ -495,7 +495,7 @@ public class TruckManager : MonoBehaviour {
                 {
                     if (misManager[i].moneyForMissionTEXT.gameObject.activeInHierarchy)
                     {
-                        misManager[i].moneyForMissionTEXT.text = "Salary: " + misManager[i].moneyForMission;
+                        misManager[i].moneyForMissionTEXT.text = "Salary: " + misManager[i].moneyForMission[(int)misManager[i].missionComplexity];
                     }
                 }
                 if (misManager[i].xpForMissionTEXT != null)
@@ -683,7 +683,7 @@ public class TruckManager : MonoBehaviour {
         // Each new mission starts with the cargo at full health.
         carg.currentHP = carg.MaxHp;
         truckContainer.missionTaked = true;
-        
+        GControler.Instance.isNewPoint = true;
         LANRIDORFlurry.Instance.pSetEventStr("Start Level " + mission);
          // The label reads misManager[finishCity], so finishCity must already be a valid index
          // here. MissionSet makes sure it is not -1.

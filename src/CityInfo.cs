@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CityInfo : MonoBehaviour
+{
+    /// <summary>
+    /// The city's index in TruckManager.misCube.
+    /// </summary>
+    public int cityId;
+}
