@@ -139,11 +139,17 @@ public static class Program
                 if (child.gameObject.activeInHierarchy && child.GetComponent<Camera>() == null && child.GetComponent<Collider>() is not WheelCollider)
                 {
                     LensFlare flare = child.GetComponent<LensFlare>();
-                    if (flare == null || flare.enabled) seen.Add(child.name);
+                    if (flare == null || flare.enabled) seen.Add(child.name + (child.GetComponent<Arrow>() != null ? " heading " + child.eulerAngles.y.ToString("0", CultureInfo.InvariantCulture) : ""));
                 }
             }
             foreach (Transform city in truck.GetComponent<TruckManager>().misCube)
-                if (city.gameObject.activeInHierarchy) seen.Add(city.name);
+                if (city.gameObject.activeInHierarchy)
+                {
+                    string with = "";
+                    foreach (GameObject cargo in city.GetComponent<missionGiverCargo>().cargos)
+                        if (cargo.activeSelf) with = " with " + cargo.name;
+                    seen.Add(city.name + with);
+                }
             s.Append("Seen: " + string.Join(", ", seen) + "\n");
             Map map = Map.Instance;
             if (map != null)
