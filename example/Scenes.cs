@@ -85,6 +85,7 @@ public static class Scenes
         GControler gc = Add<GControler>("GControler");
         Sounds();
         Add<AdsCounter>("AdsCounter");
+        Add<SceneSwaper>("SceneSwaper");
         Set(gc, "startPosition", At(Obj("StartPosition"), 0, 1, 0).transform);
         gc.steer = Asset<Texture2D>("SteeringWheel");
         gc.trCam = Add<RCCCarCamera>("RCCCamera");

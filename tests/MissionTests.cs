@@ -74,7 +74,7 @@ public class MissionTests : GameTest
         Assert.All(Game.truckChanger, truck => Assert.False(truck.GetComponent<TruckManager>().misManager[1].misLocked));
         Assert.All(Truck.trailers, trailer => Assert.False(trailer.activeSelf));
         Assert.False(Shown("City0"));
-        Assert.Contains("Sound Win", log.ToString());
+        Assert.Contains("Ad: win\nEvent: Win Level 0\nSound Win", log.ToString().Replace("\r", ""));
         Assert.Equal(1000, PlayerPrefs.GetInt("money"));
 
         Run("call GControler missionSearch 666");
@@ -94,6 +94,7 @@ public class MissionTests : GameTest
         Assert.False(Truck.truckContainer.missionTaked);
         Assert.Equal("MISSION FAILED", Text("MessageText"));
         Assert.True(Shown("MissionFailedWindow"));
+        Assert.Contains("Ad: lose", log.ToString());
         Assert.Contains("Sound Loss", log.ToString());
     }
 

@@ -41,6 +41,7 @@ public class ShopTests : GameTest
         Assert.Equal(0.1f, Get<Image>("UpgradeSpeedBar").fillAmount, 3);
         Assert.Equal("Max Speed: 68", Text("InfoSpeed"));
         Assert.Equal(1, PlayerPrefs.GetInt("lvlSpeed0"));
+        Assert.Contains("Ad: upgrade", log.ToString());
         Assert.False(Get<Button>("BtnUpgradeManeuverability").interactable);
         Run("call GControler upgStats 1");
         Assert.Equal(0, Game.stats[0].lvlManeuverability);
@@ -76,6 +77,7 @@ public class ShopTests : GameTest
         Run("call GControler missionSearch 0", "enter City0", "call GControler buyCar");
         Assert.Equal(1, Game.idTruck);
         Assert.Equal(1, Game.boughtTruck);
+        Assert.Contains("Ad: buyitem\n", log.ToString().Replace("\r", ""));
         Assert.Equal(0, Game.money);
         Assert.True(Truck.truckContainer.missionTaked);
         Assert.True(Shown("City0"));
