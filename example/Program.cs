@@ -105,8 +105,6 @@ public static class Program
     static object Convert(string arg, Type type)
     {
         if (arg == null) throw new ArgumentException("the method takes a " + type.Name);
-        if (type == typeof(string)) return arg;
-        if (type == typeof(bool)) return bool.Parse(arg);
         if (type.IsEnum) return Enum.Parse(type, arg);
         return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
     }
