@@ -11,10 +11,9 @@ namespace UnityEngine
         public static float timeScale = 1;
         /// <summary>The frame's time times timeScale.</summary>
         public static float deltaTime;
-        public static float time;
     }
 
-    public enum KeyCode { None, Alpha0, Alpha1, Escape, P, Space }
+    public enum KeyCode { Alpha0, P }
 
     public static class Input
     {

@@ -127,7 +127,6 @@ namespace UnityEngine
         }
 
         internal override bool alive { get { return !destroyed; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
         internal bool inScene { get { return !destroyed && !Root().isPrefab; } }
@@ -214,7 +213,6 @@ namespace UnityEngine
         public GameObject gameObject;
         internal override bool alive { get { return !destroyed && gameObject != null && gameObject.alive; } }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public bool CompareTag(string t) { return gameObject.CompareTag(t); }
     }

@@ -66,7 +66,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
         public float distance;
     }
 
@@ -83,7 +82,7 @@ namespace UnityEngine
                     if (!(c is Collider col) || !col.enabled) continue;
                     float t = col.Hit(origin, d);
                     if (t >= 0 && (hit.collider == null || t < hit.distance))
-                        hit = new RaycastHit { collider = col, distance = t, point = origin + d * t };
+                        hit = new RaycastHit { collider = col, distance = t };
                 }
             return hit.collider != null;
         }
