@@ -149,6 +149,7 @@ namespace UnityEngine
             {
                 // A RectTransform given to the object becomes its transform.
                 t.parent = transform.parent;
+                transform.parent = null;
                 foreach (Transform child in transform.children.ToArray()) child.parent = t;
                 components.Remove(transform);
                 components.Insert(0, t);
