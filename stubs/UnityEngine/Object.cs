@@ -157,7 +157,7 @@ namespace UnityEngine
                 return c;
             }
             components.Add(c);
-            if (inScene && activeInHierarchy && Engine.loaded) Engine.Activate(new List<GameObject> { this });
+            Engine.Activate(new List<GameObject> { this });
             return c;
         }
 
@@ -182,11 +182,11 @@ namespace UnityEngine
             if (value)
             {
                 active = true;
-                if (inScene && activeInHierarchy && Engine.loaded) Engine.Activate(new List<GameObject>(Tree()));
+                Engine.Activate(new List<GameObject>(Tree()));
             }
             else
             {
-                if (inScene && Engine.loaded) Engine.Deactivate(this);
+                Engine.Deactivate(this);
                 active = false;
             }
         }
@@ -228,11 +228,9 @@ namespace UnityEngine
             {
                 if (value == isEnabled) return;
                 isEnabled = value;
-                if (this is MonoBehaviour mb && gameObject.inScene && gameObject.activeInHierarchy && Engine.loaded)
-                {
-                    if (value) Engine.Activate(new List<GameObject> { gameObject });
-                    else if (mb.enableCalled) { mb.enableCalled = false; Engine.Call(mb, "OnDisable"); }
-                }
+                if (!(this is MonoBehaviour mb)) return;
+                if (value) Engine.Activate(new List<GameObject> { gameObject });
+                else if (mb.enableCalled) { mb.enableCalled = false; Engine.Call(mb, "OnDisable"); }
             }
         }
     }
