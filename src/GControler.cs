@@ -644,13 +644,18 @@ public class GControler : MonoBehaviour
             int rememberCity = truckChanger[idTruck].GetComponent<TruckManager>().finishCity;
             int rememberCar = idTruck;
 
+            // Low mode moves with the truck: undone on the old one here, applied to the new one
+            // after the change.
+            bool low = OnLow;
+            if (low) Low();
             idTruck = trShop.i;
 
             // A taken mission is dropped from all trucks and given again to the new one with the
             // same finish city.
             if (truckChanger[rememberCar].GetComponent<TruckManager>().truckContainer.missionTaked == true)
             {
-                dismis();
+                foreach (GameObject obj in truckChanger)
+                    obj.GetComponent<TruckManager>().dissmis();
                 truckChanger[idTruck].GetComponent<TruckManager>().finishCity = rememberCity;
                 truckChanger[idTruck].GetComponent<TruckManager>().misCube[truckChanger[idTruck].GetComponent<TruckManager>().finishCity].gameObject.SetActive(true);
                 truckChanger[idTruck].GetComponent<TruckManager>().truckContainer.misId = missidRemember;
@@ -663,6 +668,7 @@ public class GControler : MonoBehaviour
             truckChanger[idTruck].GetComponent<TruckManager>().SetVariables();
             // ChangeTruck(true) moves the new truck to the old pose and saves.
             ChangeTruck(true);
+            if (low) Low();
 
             if(!boughtWithMoneyy)
                 SoundMng.Instance.PlaySound(SoundMng.SoundType.PressKey);
@@ -734,16 +740,16 @@ public class GControler : MonoBehaviour
 
         // eulerAngles are in 0..360, so a value between 60 and 300 means tilted more than 60
         // degrees to either side. That resets to upright and lifts by 3.
-        if (transform.eulerAngles.z < 300 && transform.eulerAngles.z > 60)
+        if (truckChanger[idTruck].transform.eulerAngles.z < 300 && truckChanger[idTruck].transform.eulerAngles.z > 60)
         {
-            transform.rotation = Quaternion.identity;
-            transform.position = new Vector3(transform.position.x, transform.position.y + 3, transform.position.z);
+            truckChanger[idTruck].transform.rotation = Quaternion.identity;
+            truckChanger[idTruck].transform.position = new Vector3(truckChanger[idTruck].transform.position.x, truckChanger[idTruck].transform.position.y + 3, truckChanger[idTruck].transform.position.z);
         }
 
-        if (transform.eulerAngles.x < 300 && transform.eulerAngles.x > 60)
+        if (truckChanger[idTruck].transform.eulerAngles.x < 300 && truckChanger[idTruck].transform.eulerAngles.x > 60)
         {
-            transform.rotation = Quaternion.identity;
-            transform.position = new Vector3(transform.position.x, transform.position.y + 3, transform.position.z);
+            truckChanger[idTruck].transform.rotation = Quaternion.identity;
+            truckChanger[idTruck].transform.position = new Vector3(truckChanger[idTruck].transform.position.x, truckChanger[idTruck].transform.position.y + 3, truckChanger[idTruck].transform.position.z);
         }
 
         truckChanger[idTruck].GetComponent<TruckManager>().deathWindow.SetActive(false);
@@ -751,7 +757,7 @@ public class GControler : MonoBehaviour
         truckChanger[idTruck].transform.position = new Vector3(truckChanger[idTruck].transform.position.x , truckChanger[idTruck].transform.position.y + 2, truckChanger[idTruck].transform.position.z);
 
 
-        truckChanger[idTruck].transform.rotation = Quaternion.Euler(new Vector3(0, truckChanger[idTruck].transform.rotation.y + 180, 0));
+        truckChanger[idTruck].transform.rotation = Quaternion.Euler(new Vector3(0, truckChanger[idTruck].transform.eulerAngles.y + 180, 0));
 
         GameObject[] cars = GameObject.FindGameObjectsWithTag("car");
 

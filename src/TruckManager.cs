@@ -709,7 +709,7 @@ public class TruckManager : MonoBehaviour {
         // Each speed level adds 5. A start speed of 100 at level 4 gives 120.
         rccCont.maxspeed = truckContainer.startSpeed + 5 * GameManager.stats[truckContainer.idTruck].lvlSpeed;
 
-        rccCont.highspeedsteerAngleAtspeed = truckContainer.startManeuverability + 7* GameManager.stats[truckContainer.idTruck].lvlManeuverability;
+        rccCont.highspeedsteerAngleAtspeed = truckContainer.startManeuverability + 5* GameManager.stats[truckContainer.idTruck].lvlManeuverability;
 
         rccCont.engineTorque = truckContainer.startAcceleration + 250 * GameManager.stats[truckContainer.idTruck].lvlAcceleration;
 
@@ -808,7 +808,7 @@ public class TruckManager : MonoBehaviour {
 
                 GameManager.stats[truckContainer.idTruck].lvlSpeed++;
                 GControler.Instance.countUpgrAds++;
-                gameObject.GetComponent<RCCCarControllerV2>().maxspeed = truckContainer.startSpeed + 8 * GameManager.stats[truckContainer.idTruck].lvlSpeed;
+                gameObject.GetComponent<RCCCarControllerV2>().maxspeed = truckContainer.startSpeed + 5 * GameManager.stats[truckContainer.idTruck].lvlSpeed;
                 GameManager.SavePlayerPrefs();
 
                 GameManager.speedUpgradeBar.UpdateVisualBar(GameManager.stats[truckContainer.idTruck].lvlSpeed);
@@ -861,7 +861,7 @@ public class TruckManager : MonoBehaviour {
 
                 GameManager.stats[truckContainer.idTruck].lvlBraking++;
                 GControler.Instance.countUpgrAds++;
-                gameObject.GetComponent<RCCCarControllerV2>().brake = truckContainer.startBraking + 250 * GameManager.stats[truckContainer.idTruck].lvlBraking;
+                gameObject.GetComponent<RCCCarControllerV2>().brake = truckContainer.startBraking + 60 * GameManager.stats[truckContainer.idTruck].lvlBraking;
                 GameManager.SavePlayerPrefs();
                 GameManager.brakeUpgradeBar.UpdateVisualBar(GameManager.stats[truckContainer.idTruck].lvlBraking);
 

@@ -91,7 +91,9 @@ public class DrivingTests : GameTest
         Truck.truckContainer.fuelCurrent = 0;
         Run("wait 0.1");
         Assert.True(Shown("DeathWindow"));
+        Truck.transform.rotation = Quaternion.Euler(0, 90, 0);
         Run("call GControler Replay");
+        Assert.Equal(270, Truck.transform.eulerAngles.y, 3);
         Assert.False(Shown("DeathWindow"));
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(3, Truck.transform.position.y);

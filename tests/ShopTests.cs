@@ -39,12 +39,15 @@ public class ShopTests : GameTest
         Assert.Equal(0, Game.money);
         Assert.Equal(1, Game.stats[0].lvlSpeed);
         Assert.Equal(0.1f, Get<Image>("UpgradeSpeedBar").fillAmount, 3);
-        Assert.Equal("Max Speed: 68", Text("InfoSpeed"));
+        Assert.Equal("Max Speed: 65", Text("InfoSpeed"));
         Assert.Equal(1, PlayerPrefs.GetInt("lvlSpeed0"));
         Assert.Contains("Ad: upgrade", log.ToString());
         Assert.False(Get<Button>("BtnUpgradeManeuverability").interactable);
         Run("call GControler upgStats 1");
         Assert.Equal(0, Game.stats[0].lvlManeuverability);
+        Game.money = 100;
+        Run("call GControler upgStats 1", "call GControler ChangeTruck true");
+        Assert.Equal("Maneuverability: 25", Text("InfoManeuverability"));
 
         Game.money = 500;
         Run("call GControler upgStats 10");
@@ -59,6 +62,7 @@ public class ShopTests : GameTest
         Assert.False(Get<Button>("BtnUpgradeBraking").interactable);
         Run("call GControler upgStats 3");
         Assert.Equal(10, Game.stats[0].lvlBraking);
+        Assert.Equal("Brake: 1100", Text("InfoBraking"));
         Assert.Equal(100, Game.money);
     }
 
@@ -78,7 +82,7 @@ public class ShopTests : GameTest
         Assert.Equal(1, Game.idTruck);
         Assert.Equal(1, Game.boughtTruck);
         Assert.Contains("Ad: buyitem\n", log.ToString().Replace("\r", ""));
-        Assert.Equal(0, Game.money);
+        Assert.Equal(2000, Game.money);
         Assert.True(Truck.truckContainer.missionTaked);
         Assert.True(Shown("City0"));
         Run("drive 36", "wait 1", "drive 0");
@@ -88,8 +92,13 @@ public class ShopTests : GameTest
 
         Run("call Shop ShowTruck 0");
         Assert.Equal("0", Text("TruckPrice"));
-        Run("call GControler buyCar");
+        Game.money = 1000;
+        Run("call GControler Low", "call GControler buyCar", "call GControler Low");
         Assert.Equal(0, Game.idTruck);
-        Assert.Equal(0, Game.money);
+        Assert.Equal(1000, Game.money);
+        Assert.True(Truck.truckContainer.missionTaked);
+        Assert.False(Program.Find("Truck1").GetComponent<TruckManager>().truckContainer.missionTaked);
+        Assert.Equal(1000, Truck.GetComponent<RCCCarControllerV2>().engineTorque);
+        Assert.Equal(1000, Program.Find("Truck1").GetComponent<Rigidbody>().mass);
     }
 }
