@@ -360,9 +360,9 @@ public class GControler : MonoBehaviour
 
         //missions locked
         TruckManager saveManag;
-        bool misemms;
+        bool missionTaked;
         saveManag = truckChanger[idTruck].GetComponent<TruckManager>();
-        misemms = false;
+        missionTaked = false;
         for (int z = 0; z < saveManag.misManager.Length; z++)
         {
 
@@ -374,13 +374,13 @@ public class GControler : MonoBehaviour
             // When several missions are marked taken, the highest index is the one kept in MissID.
             if (saveManag.misManager[z].misTaked == true)
             {
-                misemms = true;
+                missionTaked = true;
                 PlayerPrefs.SetInt("MissID", z);
                 PlayerPrefs.SetInt("fCity", truckChanger[idTruck].GetComponent<TruckManager>().finishCity);
             }
         }
 
-        if (misemms)
+        if (missionTaked)
             PlayerPrefs.SetInt("MissionTaked", 1);
         else
             PlayerPrefs.SetInt("MissionTaked", 0);
@@ -441,14 +441,14 @@ public class GControler : MonoBehaviour
     }
 
     /// <summary>
-    /// timSS is used directly as the time scale. 0 pauses and makes the body kinematic, and any
+    /// timeScale is used directly as the time scale. 0 pauses and makes the body kinematic, and any
     /// other value resumes.
     /// </summary>
-    public void PauseUnpause(int timSS)
+    public void PauseUnpause(int timeScale)
     {
-        Time.timeScale = timSS;
+        Time.timeScale = timeScale;
 
-        if (timSS == 0)
+        if (timeScale == 0)
         {
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().steeringWheelTexture = null;
             truckChanger[idTruck].GetComponent<Rigidbody>().isKinematic = true;
@@ -487,30 +487,30 @@ public class GControler : MonoBehaviour
         PlayerPrefs.SetFloat("freeRide", manag.adstimer);
     }
 
-    public void TextShow(string tt, Color cl)
+    public void TextShow(string text, Color color)
     {
         failText.transform.parent.gameObject.SetActive(true);
-        failText.text = tt;
-        failText.color = cl;
+        failText.text = text;
+        failText.color = color;
     }
 
     /// <summary>
     /// 1 selects accelerometer steering, 2 selects the steering wheel, and 3 selects neither. Any
     /// other value leaves steering as it is but still plays the key sound.
     /// </summary>
-    public void ChangeControl(int cco)
+    public void ChangeControl(int control)
     {
-        if (cco == 1)
+        if (control == 1)
         {
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().useAccelerometerForSteer = true;
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().steeringWheelControl = false;
         }
-        if (cco == 2)
+        if (control == 2)
         {
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().useAccelerometerForSteer = false;
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().steeringWheelControl = true;
         }
-        if (cco == 3)
+        if (control == 3)
         {
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().useAccelerometerForSteer = false;
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().steeringWheelControl = false;
@@ -605,9 +605,9 @@ public class GControler : MonoBehaviour
         }
     }
 
-    public void reSpawn(bool isduel)
+    public void reSpawn(bool fuel)
     {
-        truckChanger[idTruck].GetComponent<TruckManager>().ReSpawn(isduel);
+        truckChanger[idTruck].GetComponent<TruckManager>().ReSpawn(fuel);
         
     }
 
