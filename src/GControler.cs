@@ -124,7 +124,7 @@ public class GControler : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        GameObject newMap = Instantiate(map);
+        Instantiate(map);
         Time.timeScale = 1;
         LoadPlayerPrefs();
     }
@@ -213,8 +213,8 @@ public class GControler : MonoBehaviour
         {
             foreach (GameObject obj in truckChanger)
             {
-                obj.transform.position = new Vector3(startPosition.position.x, startPosition.position.y, startPosition.position.z);
-                obj.transform.rotation = Quaternion.Euler(new Vector3(startPosition.rotation.eulerAngles.x, startPosition.rotation.eulerAngles.y, startPosition.rotation.eulerAngles.z));
+                obj.transform.position = startPosition.position;
+                obj.transform.rotation = Quaternion.Euler(startPosition.rotation.eulerAngles);
             }
             
         }
@@ -791,7 +791,7 @@ public class GControler : MonoBehaviour
 
         truckChanger[idTruck].transform.position = new Vector3(PlayerPrefs.GetFloat("pos.x", startPosition.position.x), PlayerPrefs.GetFloat("pos.y", startPosition.position.y), PlayerPrefs.GetFloat("pos.z", startPosition.position.z));
         truckChanger[idTruck].transform.rotation = Quaternion.Euler(new Vector3(PlayerPrefs.GetFloat("rot.x", startPosition.rotation.eulerAngles.x), PlayerPrefs.GetFloat("rot.y", startPosition.rotation.eulerAngles.y), PlayerPrefs.GetFloat("rot.z", startPosition.rotation.eulerAngles.z)));
-        truckChanger[idTruck].GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+        truckChanger[idTruck].GetComponent<Rigidbody>().velocity = Vector3.zero;
 
         trCam.transform.eulerAngles = truckChanger[idTruck].transform.eulerAngles;
     }
