@@ -441,7 +441,7 @@ public class GControler : MonoBehaviour
     }
 
     /// <summary>
-    /// timeScale is used directly as the time scale. 0 pauses and makes the body kinematic, and any
+    /// The value is used directly as Time.timeScale. 0 pauses and makes the body kinematic, and any
     /// other value resumes.
     /// </summary>
     public void PauseUnpause(int timeScale)
